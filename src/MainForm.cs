@@ -107,9 +107,9 @@ namespace esp_tool
 			//部分有效性验证
 			//判断是不是有效
 			shell_Path = "\\" + home_Path + "\\eclipse.sh";
-			// Keeps everything before the last colon as the drive letter; a path with no colon
-			// makes LastIndexOf return -1 and Substring throw.
-			cygwinDriverPath= cygwin_Path.Substring(0,cygwin_Path.LastIndexOf(":")); 
+			// Keeps everything up to and including the last colon as the drive; a path with no
+			// colon gives an empty drive line.
+			cygwinDriverPath= cygwin_Path.Substring(0,cygwin_Path.LastIndexOf(":")+1); 
 
 			// The existence checks must run before the home directory is created, so a wrong shell
 			// path never leaves a folder behind.
@@ -135,7 +135,7 @@ namespace esp_tool
 			string EnvFirst = "set HOME=/" + home_Path.Replace("\\", "/");
 			// Sent as a bare drive line to cmd, this switches the current drive to the shell's
 			// drive before bash is started.
-			string EnvSecond = cygwinDriverPath + ":";		
+			string EnvSecond = cygwinDriverPath;		
 			// shell_Path begins with a backslash, so the script runs as an absolute path from the
 			// root of the login shell, e.g. /home/solrenex/eclipse.sh.
 			string EnvThird = "\"" + cygwin_Path + "\\bin\\bash.exe\" --login -i  -c "+ shell_Path.Replace("\\", "/");
@@ -253,9 +253,7 @@ namespace esp_tool
 		{			
 			//判断是不是xml文件存在
 			AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE",cfgpath);  
-			// Must run after the config file path is set with SetData above, or the default
-			// configuration file is opened.
-			Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);  
+			Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap{ExeConfigFilename=cfgpath},ConfigurationUserLevel.None);  
 			if(!File.Exists(cfgpath))
 			{
 				try{
@@ -264,13 +262,11 @@ namespace esp_tool
 					config.AppSettings.Settings.Add("idf_path","");	
 					config.AppSettings.Settings.Add("hide","0");
 					config.Save(ConfigurationSaveMode.Minimal);
-					// A relative name is resolved against the working directory, while the
-					// filled-in path uses the application base.
-					if(Directory.Exists("eclipse"))
+					if(Directory.Exists(AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"eclipse"))
 					tbx_EclipsePath.Text=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"eclipse\\eclipse.exe";
 					else
 					tbx_EclipsePath.Text="D:\\Program Files\\eclipse\\eclipse.exe";
-					if(Directory.Exists("cygwin"))
+					if(Directory.Exists(AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"cygwin"))
             		tbx_CygwinPath.Text=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+ "cygwin";	
 					else
 					tbx_CygwinPath.Text="D:\\cygwin";
@@ -316,7 +312,7 @@ namespace esp_tool
 		private void cfgSave()
 		{
 			AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE",cfgpath);  
-			Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);  
+			Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap{ExeConfigFilename=cfgpath},ConfigurationUserLevel.None);  
 			// The indexers assume all four keys exist; a missing key gives null and the assignment
 			// throws.
 			config.AppSettings.Settings["eclipse_path"].Value=tbx_EclipsePath.Text;
