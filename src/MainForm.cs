@@ -261,7 +261,6 @@ namespace esp_tool
 					config.AppSettings.Settings.Add("cygwin_path","");	
 					config.AppSettings.Settings.Add("idf_path","");	
 					config.AppSettings.Settings.Add("hide","0");
-					config.Save(ConfigurationSaveMode.Minimal);
 					if(Directory.Exists(AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"eclipse"))
 					tbx_EclipsePath.Text=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"eclipse\\eclipse.exe";
 					else
@@ -270,6 +269,7 @@ namespace esp_tool
             		tbx_CygwinPath.Text=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+ "cygwin";	
 					else
 					tbx_CygwinPath.Text="D:\\cygwin";
+					config.Save(ConfigurationSaveMode.Minimal);
 				}catch(Exception e)
 				{
 					Console.Write(e.Message);
@@ -313,13 +313,18 @@ namespace esp_tool
 		{
 			AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE",cfgpath);  
 			Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap{ExeConfigFilename=cfgpath},ConfigurationUserLevel.None);  
-			// The indexers assume all four keys exist; a missing key gives null and the assignment
-			// throws.
-			config.AppSettings.Settings["eclipse_path"].Value=tbx_EclipsePath.Text;
-			config.AppSettings.Settings["cygwin_path"].Value=tbx_CygwinPath.Text;
-			config.AppSettings.Settings["idf_path"].Value=tbx_IDF.Text;	
-			config.AppSettings.Settings["hide"].Value=cbx_tip.Checked?"1":"0";	
-			config.Save(ConfigurationSaveMode.Modified);
+			// The indexers assume all four keys exist; a missing key, as after a failed first save,
+			// gives null and is written to the console like a failed save.
+			try{
+				config.AppSettings.Settings["eclipse_path"].Value=tbx_EclipsePath.Text;
+				config.AppSettings.Settings["cygwin_path"].Value=tbx_CygwinPath.Text;
+				config.AppSettings.Settings["idf_path"].Value=tbx_IDF.Text;	
+				config.AppSettings.Settings["hide"].Value=cbx_tip.Checked?"1":"0";	
+				config.Save(ConfigurationSaveMode.Modified);
+			}catch(Exception e)
+			{
+				Console.Write(e.Message);
+			}
 			
 		}
 		void MainFormFormClosing(object sender, FormClosingEventArgs e)

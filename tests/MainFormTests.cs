@@ -104,6 +104,21 @@ namespace esp_tool.Tests
 			Assert.AreEqual(Eclipse, Text(form, "tbx_EclipsePath"));
 			Assert.AreEqual(@"D:\cygwin", Text(form, "tbx_CygwinPath"));
 			Assert.AreEqual(new Dictionary<string, string> { { "eclipse_path", "" }, { "cygwin_path", "" }, { "idf_path", "" }, { "hide", "0" } }, Settings());
+
+			// Where config/ cannot be written the defaults are still filled and closing does not fail.
+			form.Dispose();
+			File.Delete(CfgPath);
+			Directory.Delete(AppBase + "config");
+			File.WriteAllText(AppBase + "config", "");
+			try {
+				form = Start();
+				Assert.AreEqual(Eclipse, Text(form, "tbx_EclipsePath"));
+				form.Close();
+				Assert.IsTrue(form.IsDisposed);
+			} finally {
+				File.Delete(AppBase + "config");
+				Directory.CreateDirectory(AppBase + "config");
+			}
 		}
 
 		[Test]
