@@ -10,7 +10,7 @@ namespace esp_tool
 		private string shell_Path;           //脚本BASH.sh文件路径
 		private string home_Path = "home\\solrenex";            //主文件路径
 		private string cygwin_Path = "";     //cygwin文件路径
-		private string cygwinDriverPath ;        //cygwin文件盘符
+		private string cygwinDrive ;        //cygwin文件盘符
 		private string eclipse_Path = "";	  //eclipse文件路径
 		
 		string cfgpath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "config/cfg.xml"; 
@@ -109,7 +109,7 @@ namespace esp_tool
 			shell_Path = "\\" + home_Path + "\\eclipse.sh";
 			// Keeps everything up to and including the last colon as the drive; a path with no
 			// colon gives an empty drive line.
-			cygwinDriverPath= cygwin_Path.Substring(0,cygwin_Path.LastIndexOf(":")+1); 
+			cygwinDrive= cygwin_Path.Substring(0,cygwin_Path.LastIndexOf(":")+1); 
 
 			// The existence checks must run before the home directory is created, so a wrong shell
 			// path never leaves a folder behind.
@@ -135,7 +135,7 @@ namespace esp_tool
 			string EnvFirst = "set HOME=/" + home_Path.Replace("\\", "/");
 			// Sent as a bare drive line to cmd, this switches the current drive to the shell's
 			// drive before bash is started.
-			string EnvSecond = cygwinDriverPath;		
+			string EnvSecond = cygwinDrive;		
 			// shell_Path begins with a backslash, so the script runs as an absolute path from the
 			// root of the login shell, e.g. /home/solrenex/eclipse.sh.
 			string EnvThird = "\"" + cygwin_Path + "\\bin\\bash.exe\" --login -i  -c "+ shell_Path.Replace("\\", "/");
