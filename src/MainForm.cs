@@ -195,9 +195,9 @@ namespace esp_tool
 			{
 				// Turns a Windows path into a cygdrive path: D:\esp\idf becomes
 				// /cygdrive/d/esp/idf, with any spaces escaped by a backslash.
-				string ps = idfpath.Substring(0,idfpath.LastIndexOf(":"));
-				string fn = idfpath.Replace(ps+":","").Replace("\\","/").Replace(" ","\\ ");
-				idfpath = "/cygdrive/"+ps.ToLower() + fn;
+				string idfDrive = idfpath.Substring(0,idfpath.LastIndexOf(":"));
+				string idfDir = idfpath.Replace(idfDrive+":","").Replace("\\","/").Replace(" ","\\ ");
+				idfpath = "/cygdrive/"+idfDrive.ToLower() + idfDir;
 				sw.Write("export IDF_PATH=" + idfpath+"\n");	
 			}			
 			// The PATH line is written whether or not an IDF path is given; only the IDF_PATH
@@ -216,9 +216,9 @@ namespace esp_tool
 
 			// Same drive-letter conversion as the IDF path; the trailing & starts the IDE in the
 			// background so the login shell can return.
-			string pathstr = eclipse.Substring(0,eclipse.LastIndexOf(":"));
-			string filenam = eclipse.Replace(pathstr+":","").Replace("\\","/").Replace(" ","\\ ");
-			sw.Write("exec /cygdrive/"+pathstr.ToLower()+filenam+" &\n");
+			string eclipseDrive = eclipse.Substring(0,eclipse.LastIndexOf(":"));
+			string eclipseFile = eclipse.Replace(eclipseDrive+":","").Replace("\\","/").Replace(" ","\\ ");
+			sw.Write("exec /cygdrive/"+eclipseDrive.ToLower()+eclipseFile+" &\n");
 
 			sw.Flush();
 			sw.Close();
